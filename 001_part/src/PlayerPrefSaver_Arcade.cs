@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PlayerPrefSaver_Arcade : MonoBehaviour {
+  void OnApplicationQuit() {
+  }
+  
+  void SaveState() {
+  }
+}
