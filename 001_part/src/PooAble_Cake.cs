@@ -1,6 +1,6 @@
 /*
  * A cake target that takes three hits. The first scores normally, calls OnDeath and hides the
- * candles. Each later hit while DEAD plays the next damage animation, adds that stage's points and
+ * candles. Each later hit while INACTIVE plays the next damage animation, adds that stage's points and
  * replays the death sound.
  */
 using UnityEngine;
@@ -41,7 +41,7 @@ public class PooAble_Cake : PooAble
 			m_deathStage = 1;
 			candlesRenderer.enabled = false;
 		}
-		else if (m_state == State.DEAD)
+		else if (m_state == State.INACTIVE)
 		{
 			if (m_deathStage == 1)
 			{

@@ -1,6 +1,6 @@
 /*
  * A three-stage target shared by statues and jungle gyms. The first hit scores and calls OnDeath,
- * and each later hit while DEAD plays the next damage animation, adds that stage's points and
+ * and each later hit while INACTIVE plays the next damage animation, adds that stage's points and
  * replays the death sound. counterType decides which achievement the third hit grants.
  */
 using UnityEngine;
@@ -37,7 +37,7 @@ public class PooAble_Statue : PooAble
 			OnDeath();
 			m_deathStage = 1;
 		}
-		else if (m_state == State.DEAD)
+		else if (m_state == State.INACTIVE)
 		{
 			if (m_deathStage == 1)
 			{

@@ -326,7 +326,7 @@ public class TouchInput : MonoBehaviour
 		
         // When the bird is not alive, all in-game touches are skipped, including pause, and the
         // drop timer stops advancing.
-        if (Bird.current.state == BirdState.Alive)
+        if (Bird.current.state == Bird.State.ALIVE)
         {
             for (int i = 0; i < Input.touches.Length; ++i)
             {
