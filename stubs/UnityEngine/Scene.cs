@@ -214,6 +214,10 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in Snapshot())
 			{
+				if (!go.active)
+				{
+					continue;
+				}
 				foreach (Component c in go.m_components.ToArray())
 				{
 					MonoBehaviour script = c as MonoBehaviour;
@@ -229,6 +233,10 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in Snapshot())
 			{
+				if (!go.active)
+				{
+					continue;
+				}
 				foreach (Component c in go.m_components.ToArray())
 				{
 					MonoBehaviour script = c as MonoBehaviour;
