@@ -357,13 +357,19 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Achievements_button_shows_the_spinner_until_the_dashboard_signs_in()
+	public void Achievements_button_shows_the_spinner_until_the_dashboard_signs_in_and_fetches_achievements()
 	{
+		int fetches = 0;
+		System.Action<System.Collections.Generic.List<OpenFeintAchievement>> fetched = list => fetches++;
+		OpenFeintAndroidManager.OnGetAchievementsEvent += fetched;
 		Play.NewGame();
 		Player.Tap("btn_OpenFeint");
+		Player.Wait(0.15f);
+		OpenFeintAndroidManager.OnGetAchievementsEvent -= fetched;
+		Assert.Equal(1, fetches);
 		Assert.False(CU_Achievements.current.achievementWindowButton.active);
 		Assert.True(CU_Achievements.current.connectingGraphic.gameObject.active);
-		Player.Wait(0.3f);
+		Player.Wait(0.15f);
 		Assert.NotEqual(Quaternion.identity.z, CU_Achievements.current.connectingGraphic.rotation.z);
 		Player.Wait(0.3f);
 		Assert.NotNull(OpenFeintPlugin.user);

@@ -78,6 +78,8 @@ namespace UnityEngine
 		{
 			if (isKinematic)
 			{
+				velocity = Vector3.zero;
+				angularVelocity = Vector3.zero;
 				m_velocityChange = Vector3.zero;
 				m_angularVelocityChange = Vector3.zero;
 				return;
