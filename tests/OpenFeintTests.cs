@@ -56,6 +56,7 @@ public class OpenFeintTests
 		Action<string, float> update = (id, pct) => events.Add("update " + id + " " + pct);
 		Action<string, bool> isUnlocked = (id, done) => events.Add("is unlocked " + id + " " + done);
 		Action<List<OpenFeintAchievement>> achievements = list => events.Add("achievements " + list.Count);
+		Action<OpenFeintAchievement> byId = a => events.Add("achievement " + a.Id + " " + a.PercentComplete);
 		Action<string, bool> submit = (board, best) => events.Add("submit " + board + " " + best);
 		Action<OpenFeintScore> userScore = s => events.Add("user score " + s.GamerScore);
 		Action<List<OpenFeintScore>> topScores = list => events.Add("top " + list[0].GamerScore);
@@ -66,6 +67,7 @@ public class OpenFeintTests
 		OpenFeintAndroidManager.OnUpdateAchievementEvent += update;
 		OpenFeintAndroidManager.OnIsAchievementUnlockedEvent += isUnlocked;
 		OpenFeintAndroidManager.OnGetAchievementsEvent += achievements;
+		OpenFeintAndroidManager.OnGetAchievementByIdEvent += byId;
 		OpenFeintAndroidManager.OnSubmitScoreEvent += submit;
 		OpenFeintAndroidManager.OnGetUserScoreFromLeaderboardIdEvent += userScore;
 		OpenFeintAndroidManager.OnGetTopScoresFromLeaderboardIdEvent += topScores;
@@ -86,6 +88,7 @@ public class OpenFeintTests
 			binding.UpdateAchievement("9", 50f);
 			binding.IsAchievementUnlocked("9");
 			binding.GetAchievements();
+			binding.GetAchievementById("9");
 			binding.SubmitScore("board", 100);
 			binding.SubmitScore("board", 50);
 			binding.SubmitHighScore(200, "200", "board", true);
@@ -97,7 +100,7 @@ public class OpenFeintTests
 			Assert.Equal(new string[]
 			{
 				"unlock failed 7", "login LocalPlayer", "appear", "appear", "appear", "appear", "appear",
-				"unlock 7 True", "unlock 8 True", "update 9 50", "is unlocked 9 False", "achievements 3",
+				"unlock 7 True", "unlock 8 True", "update 9 50", "is unlocked 9 False", "achievements 3", "achievement 9 50",
 				"submit board True", "submit board False", "submit board True", "user score 200", "top 200"
 			}, events);
 		}
@@ -110,6 +113,7 @@ public class OpenFeintTests
 			OpenFeintAndroidManager.OnUpdateAchievementEvent -= update;
 			OpenFeintAndroidManager.OnIsAchievementUnlockedEvent -= isUnlocked;
 			OpenFeintAndroidManager.OnGetAchievementsEvent -= achievements;
+			OpenFeintAndroidManager.OnGetAchievementByIdEvent -= byId;
 			OpenFeintAndroidManager.OnSubmitScoreEvent -= submit;
 			OpenFeintAndroidManager.OnGetUserScoreFromLeaderboardIdEvent -= userScore;
 			OpenFeintAndroidManager.OnGetTopScoresFromLeaderboardIdEvent -= topScores;

@@ -86,19 +86,6 @@ public class tk2dAnimatedSprite : tk2dSprite
 	private int m_playCount;
 
 	/// <summary>
-	/// The clip playing or last played, null before any.
-	/// </summary>
-	public tk2dSpriteAnimationClip CurrentClip
-	{
-		get { return m_clip; }
-	}
-
-	public bool isPlaying
-	{
-		get { return m_playing; }
-	}
-
-	/// <summary>
 	/// Starts the named clip at frame 0. Frame 0 counts as entered on the next Update (its event,
 	/// if any, is sent then).
 	/// </summary>

@@ -220,11 +220,6 @@ namespace UnityEngine
 			return Scene.StartCoroutine(this, a_routine);
 		}
 
-		public void StopAllCoroutines()
-		{
-			Scene.StopCoroutines(this);
-		}
-
 		/// <summary>
 		/// Calls the named method of this script once a_delay seconds of scaled time have passed, at
 		/// the earliest in the next frame.

@@ -89,56 +89,22 @@ namespace UnityEngine
 	{
 	}
 
+	/// <summary>
+	/// A mesh of one submesh.
+	/// </summary>
 	public class Mesh : Object
 	{
 		public Vector3[] vertices = new Vector3[0];
-		private List<int[]> m_subMeshes = new List<int[]> { new int[0] };
+		public int[] triangles = new int[0];
 
 		public int subMeshCount
 		{
-			get { return m_subMeshes.Count; }
-			set
-			{
-				while (m_subMeshes.Count < value)
-				{
-					m_subMeshes.Add(new int[0]);
-				}
-				if (value < m_subMeshes.Count)
-				{
-					m_subMeshes.RemoveRange(value, m_subMeshes.Count - value);
-				}
-			}
-		}
-
-		/// <summary>
-		/// All submeshes' triangles; setting makes one submesh.
-		/// </summary>
-		public int[] triangles
-		{
-			get
-			{
-				List<int> all = new List<int>();
-				foreach (int[] t in m_subMeshes)
-				{
-					all.AddRange(t);
-				}
-				return all.ToArray();
-			}
-			set
-			{
-				m_subMeshes = new List<int[]> { (int[])value.Clone() };
-			}
+			get { return 1; }
 		}
 
 		public int[] GetTriangles(int a_subMesh)
 		{
-			return (int[])m_subMeshes[a_subMesh].Clone();
-		}
-
-		public void SetTriangles(int[] a_triangles, int a_subMesh)
-		{
-			subMeshCount = System.Math.Max(subMeshCount, a_subMesh + 1);
-			m_subMeshes[a_subMesh] = (int[])a_triangles.Clone();
+			return (int[])triangles.Clone();
 		}
 	}
 
