@@ -7,8 +7,16 @@ using Xunit;
 using com.velbenex.openfeint;
 using T = Spawner.spawnObjectTypes;
 
-public class JobTests
+public class JobTests : System.IDisposable
 {
+	/// <summary>
+	/// No script threw on the way (the engine logs a script's exception and goes on, as Unity does).
+	/// </summary>
+	public void Dispose()
+	{
+		Assert.Empty(EngineHost.exceptions);
+	}
+
 	[Fact]
 	public void Launch_plays_the_movie_then_shows_the_start_screen_one_second_later()
 	{

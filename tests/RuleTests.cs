@@ -8,8 +8,16 @@ using com.velbenex.openfeint;
 using T = Spawner.spawnObjectTypes;
 using C = SpawnAble.CounterType;
 
-public class RuleTests
+public class RuleTests : System.IDisposable
 {
+	/// <summary>
+	/// No script threw on the way (the engine logs a script's exception and goes on, as Unity does).
+	/// </summary>
+	public void Dispose()
+	{
+		Assert.Empty(EngineHost.exceptions);
+	}
+
 	/// <summary>
 	/// Holds the touches for a_frames frames, one at a time, and counts the drops that start.
 	/// </summary>
