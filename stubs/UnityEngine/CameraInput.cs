@@ -85,12 +85,6 @@ namespace UnityEngine
 		public static int width = 800;
 		public static int height = 480;
 		public static float sleepTimeout;
-
-		public static void SetResolution(int a_width, int a_height, bool a_fullscreen)
-		{
-			width = a_width;
-			height = a_height;
-		}
 	}
 
 	public enum TouchPhase
@@ -112,7 +106,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27
 	}
 

@@ -108,11 +108,6 @@ namespace UnityEngine
 			return values.ContainsKey(a_key);
 		}
 
-		public static void DeleteAll()
-		{
-			values.Clear();
-		}
-
 		public static void Save()
 		{
 			File.WriteAllText(EngineHost.PlayerPrefsFile, JsonSerializer.Serialize(values));
