@@ -88,6 +88,7 @@ public class ComponentTests
 		cameraObject.transform.position = new Vector3(0, 0, -10);
 		Rigidbody left = NewBody(new Vector3(-0.5f, 0, -9));
 		Rigidbody right = NewBody(new Vector3(0.5f, 0, -9));
+		Rigidbody far = NewBody(new Vector3(-7f, 0, -9));
 		ExplotionAtMouseclick explosion = new GameObject("explosion").AddComponent<ExplotionAtMouseclick>();
 		explosion.force = 10f;
 		explosion.radius = 5f;
@@ -102,6 +103,13 @@ public class ComponentTests
 		Assert.True(left.velocity.x < 0f);
 		Assert.True(right.velocity.x > 0f);
 		Assert.Equal(0f, late.velocity.x);
+		Assert.Equal(0f, far.velocity.x);
+
+		explosion.radius = 0f;
+		EngineHost.SetMouse(new Vector3(Screen.width / 2, Screen.height / 2, 0), true);
+		EngineHost.Frame(0.02f);
+		EngineHost.Frame(0.02f);
+		Assert.True(far.velocity.x < 0f);
 	}
 
 	private static Rigidbody NewBody(Vector3 a_position)

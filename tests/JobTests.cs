@@ -383,6 +383,18 @@ public class JobTests : System.IDisposable
 		Assert.NotNull(OpenFeintPlugin.user);
 		Assert.True(CU_Achievements.current.achievementWindowButton.active);
 		Assert.False(CU_Achievements.current.connectingGraphic.gameObject.active);
+
+		Play.StartRound();
+		Play.DropOn(Play.Spawn(T.Dog));
+		Play.Die();
+		Player.Tap("btn_Menu");
+		Player.Wait(0.5f);
+		using (LogCapture log = new LogCapture())
+		{
+			Player.Tap("btn_OpenFeint");
+			Player.Wait(0.6f);
+			Assert.Contains("leaderboard 1076777 best 10", log.Text);
+		}
 	}
 
 	[Fact]

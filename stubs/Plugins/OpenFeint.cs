@@ -274,8 +274,9 @@ namespace com.velbenex.openfeint
 		}
 
 		/// <summary>
-		/// Opening any dashboard signs in one local user if none is, then the dashboard appears
-		/// and, there being no screen to show it on, disappears again.
+		/// Opening any dashboard signs in one local user if none is, logs what the dashboard shows
+		/// (the user, kept achievements and best scores), then the dashboard appears and, there
+		/// being no screen to show it on, disappears again.
 		/// </summary>
 		internal static void ShowDashboard(string a_what)
 		{
@@ -287,6 +288,15 @@ namespace com.velbenex.openfeint
 				OpenFeintAndroidManager.UserLogin(user);
 			}
 			Debug.Log("OpenFeint: " + a_what + " opened");
+			Debug.Log("OpenFeint: user " + user.UserName);
+			foreach (KeyValuePair<string, float> kept in achievements)
+			{
+				Debug.Log("OpenFeint: achievement " + kept.Key + " " + kept.Value + "%");
+			}
+			foreach (KeyValuePair<string, long> kept in scores)
+			{
+				Debug.Log("OpenFeint: leaderboard " + kept.Key + " best " + kept.Value);
+			}
 			OpenFeintAndroidManager.DashboardAppear();
 			OpenFeintAndroidManager.DashboardDisappear();
 		}

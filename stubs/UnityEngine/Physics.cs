@@ -61,12 +61,18 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Pushes the body away from the point, fading linearly to nothing at the radius.
+		/// Pushes the body away from the point, fading linearly to nothing at the radius; a radius
+		/// of 0 pushes with the full force at any distance.
 		/// </summary>
 		public void AddExplosionForce(float a_force, Vector3 a_position, float a_radius)
 		{
 			Vector3 away = transform.position - a_position;
 			float distance = away.magnitude;
+			if (a_radius <= 0f)
+			{
+				AddForce(away.normalized * a_force);
+				return;
+			}
 			if (distance > a_radius)
 			{
 				return;
