@@ -103,7 +103,6 @@ public static class MainScene
 
 		Camera camera = Obj("Main Camera", null, 0f, 0f, -10f).AddComponent<Camera>();
 		camera.tag = "MainCamera";
-		camera.orthographic = true;
 		camera.orthographicSize = 1f;
 
 		GameObject ground = Obj("Ground", null, 0f, -0.7f);

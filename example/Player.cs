@@ -97,7 +97,7 @@ public static class Player
 			{
 				return false;
 			}
-			touches[i] = new Touch { fingerId = i, position = ScreenPoint(button), phase = TouchPhase.Began };
+			touches[i] = new Touch { position = ScreenPoint(button), phase = TouchPhase.Began };
 		}
 		Frames(1, touches);
 		Frames(Mathf.RoundToInt(a_seconds / FrameTime), WithPhase(touches, TouchPhase.Stationary));
@@ -127,7 +127,7 @@ public static class Player
 			touch.phase = TouchPhase.Moved;
 			Frames(1, touch);
 		}
-		touch.deltaPosition = Vector2.zero;
+		touch.deltaPosition = new Vector2(0, 0);
 		touch.phase = TouchPhase.Ended;
 		Frames(1, touch);
 		return true;
@@ -151,7 +151,7 @@ public static class Player
 		int gui = LayerMask.NameToLayer("GUI");
 		foreach (BoxCollider box in (BoxCollider[])UnityEngine.Object.FindObjectsOfType(typeof(BoxCollider)))
 		{
-			if (box.gameObject.layer == gui && box.enabled && box.tag == a_tag)
+			if (box.gameObject.layer == gui && box.tag == a_tag)
 			{
 				return box.gameObject;
 			}

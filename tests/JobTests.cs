@@ -217,12 +217,12 @@ public class JobTests : System.IDisposable
 	{
 		Play.NewGame();
 		T[] types = { T.Dog, T.Rock1, T.BalloonBoy, T.HeliKid };
-		string[] parts = { null, null, "Holder", "helicopter" };
+		string[] partTags = { null, null, "Balloon_Holder", "Helicopter" };
 		for (int i = 0; i < types.Length; i++)
 		{
 			Play.StartRound();
 			SpawnAble hazard = Play.Spawn(types[i]);
-			Transform part = parts[i] == null ? hazard.transform : hazard.transform.Find(parts[i]);
+			Transform part = partTags[i] == null ? hazard.transform : System.Array.Find(hazard.GetComponentsInChildren<BoxCollider>(), box => box.tag == partTags[i]).transform;
 			Bird.current.transform.position = part.position;
 			Player.Wait(0.1f);
 			Assert.Equal(Bird.State.EXPLODING, Bird.current.state);

@@ -1,12 +1,12 @@
 /*
  * Stand-in for the OpenFeint Android plugin and the OpenFeint service (not the real ones): a plain
- * in-memory service. OpenFeintAndroidManager carries the static events the game subscribes, with a
- * method per event that raises it. The Java-side classes that OpenFeintAndroidBinding reaches by
+ * in-memory service. OpenFeintAndroidManager carries the static callbacks the game subscribes; the
+ * service calls them to answer. The Java-side classes that OpenFeintAndroidBinding reaches by
  * name (com.velbenex.openfeint.OpenFeintPlugin, com.openfeint.api.OpenFeint,
  * com.openfeint.api.OpenFeintSettings, com.openfeint.api.ui.Dashboard) keep the signed-in user,
  * achievements (id -> percent) and best scores (leaderboard -> score) and answer each call with
- * the matching event. Nobody is signed in until a dashboard opens, which signs in one local user;
- * a call that needs a user while none is signed in answers with its failed event.
+ * the matching callback. Nobody is signed in until a dashboard opens, which signs in one local user;
+ * a call that needs a user while none is signed in answers with its failed callback.
  */
 using System;
 using System.Collections.Generic;
@@ -27,196 +27,40 @@ public class OpenFeintScore
 
 public static class OpenFeintAndroidManager
 {
-	public static event Action<OpenFeintUser> OnUserLoginEvent;
-	public static event Action<OpenFeintUser> OnUserLogoutEvent;
-	public static event Action OnDashboardAppearEvent;
-	public static event Action OnDashboardDisappearEvent;
-	public static event Action<List<OpenFeintAchievement>> OnGetAchievementsEvent;
-	public static event Action<string> OnGetAchievementsFailedEvent;
-	public static event Action<OpenFeintAchievement> OnGetAchievementByIdEvent;
-	public static event Action<string, bool> OnIsAchievementUnlockedEvent;
-	public static event Action<string, string> OnIsAchievementUnlockedFailedEvent;
-	public static event Action<string, bool> OnUnlockAchievementEvent;
-	public static event Action<string, string> OnUnlockAchievementFailedEvent;
-	public static event Action<string, float> OnUpdateAchievementEvent;
-	public static event Action<string, string> OnUpdateAchievementFailedEvent;
-	public static event Action<string, bool> OnSubmitScoreEvent;
-	public static event Action<string, string> OnSubmitScoreFailedEvent;
-	public static event Action<OpenFeintScore> OnGetUserScoreFromLeaderboardIdEvent;
-	public static event Action<string, string> OnGetUserScoreFromLeaderboardIdFailedEvent;
-	public static event Action<List<OpenFeintScore>> OnGetTopScoresFromLeaderboardIdEvent;
-	public static event Action<string, string> OnGetTopScoresFromLeaderboardIdFailedEvent;
-
-	public static void UserLogin(OpenFeintUser a_user)
-	{
-		if (OnUserLoginEvent != null)
-		{
-			OnUserLoginEvent(a_user);
-		}
-	}
-
-	public static void UserLogout(OpenFeintUser a_user)
-	{
-		if (OnUserLogoutEvent != null)
-		{
-			OnUserLogoutEvent(a_user);
-		}
-	}
-
-	public static void DashboardAppear()
-	{
-		if (OnDashboardAppearEvent != null)
-		{
-			OnDashboardAppearEvent();
-		}
-	}
-
-	public static void DashboardDisappear()
-	{
-		if (OnDashboardDisappearEvent != null)
-		{
-			OnDashboardDisappearEvent();
-		}
-	}
-
-	public static void GetAchievements(List<OpenFeintAchievement> a_achievements)
-	{
-		if (OnGetAchievementsEvent != null)
-		{
-			OnGetAchievementsEvent(a_achievements);
-		}
-	}
-
-	public static void GetAchievementsFailed(string a_error)
-	{
-		if (OnGetAchievementsFailedEvent != null)
-		{
-			OnGetAchievementsFailedEvent(a_error);
-		}
-	}
-
-	public static void GetAchievementById(OpenFeintAchievement a_achievement)
-	{
-		if (OnGetAchievementByIdEvent != null)
-		{
-			OnGetAchievementByIdEvent(a_achievement);
-		}
-	}
-
-	public static void IsAchievementUnlocked(string a_achievementId, bool a_isUnlocked)
-	{
-		if (OnIsAchievementUnlockedEvent != null)
-		{
-			OnIsAchievementUnlockedEvent(a_achievementId, a_isUnlocked);
-		}
-	}
-
-	public static void IsAchievementUnlockedFailed(string a_achievementId, string a_error)
-	{
-		if (OnIsAchievementUnlockedFailedEvent != null)
-		{
-			OnIsAchievementUnlockedFailedEvent(a_achievementId, a_error);
-		}
-	}
-
-	public static void UnlockAchievement(string a_achievementId, bool a_isUnlocked)
-	{
-		if (OnUnlockAchievementEvent != null)
-		{
-			OnUnlockAchievementEvent(a_achievementId, a_isUnlocked);
-		}
-	}
-
-	public static void UnlockAchievementFailed(string a_achievementId, string a_error)
-	{
-		if (OnUnlockAchievementFailedEvent != null)
-		{
-			OnUnlockAchievementFailedEvent(a_achievementId, a_error);
-		}
-	}
-
-	public static void UpdateAchievement(string a_achievementId, float a_percentComplete)
-	{
-		if (OnUpdateAchievementEvent != null)
-		{
-			OnUpdateAchievementEvent(a_achievementId, a_percentComplete);
-		}
-	}
-
-	public static void UpdateAchievementFailed(string a_achievementId, string a_error)
-	{
-		if (OnUpdateAchievementFailedEvent != null)
-		{
-			OnUpdateAchievementFailedEvent(a_achievementId, a_error);
-		}
-	}
-
-	public static void SubmitScore(string a_leaderboardId, bool a_isNewHighScore)
-	{
-		if (OnSubmitScoreEvent != null)
-		{
-			OnSubmitScoreEvent(a_leaderboardId, a_isNewHighScore);
-		}
-	}
-
-	public static void SubmitScoreFailed(string a_leaderboardId, string a_error)
-	{
-		if (OnSubmitScoreFailedEvent != null)
-		{
-			OnSubmitScoreFailedEvent(a_leaderboardId, a_error);
-		}
-	}
-
-	public static void GetUserScoreFromLeaderboardId(OpenFeintScore a_score)
-	{
-		if (OnGetUserScoreFromLeaderboardIdEvent != null)
-		{
-			OnGetUserScoreFromLeaderboardIdEvent(a_score);
-		}
-	}
-
-	public static void GetUserScoreFromLeaderboardIdFailed(string a_leaderboardId, string a_error)
-	{
-		if (OnGetUserScoreFromLeaderboardIdFailedEvent != null)
-		{
-			OnGetUserScoreFromLeaderboardIdFailedEvent(a_leaderboardId, a_error);
-		}
-	}
-
-	public static void GetTopScoresFromLeaderboardId(List<OpenFeintScore> a_scores)
-	{
-		if (OnGetTopScoresFromLeaderboardIdEvent != null)
-		{
-			OnGetTopScoresFromLeaderboardIdEvent(a_scores);
-		}
-	}
-
-	public static void GetTopScoresFromLeaderboardIdFailed(string a_leaderboardId, string a_error)
-	{
-		if (OnGetTopScoresFromLeaderboardIdFailedEvent != null)
-		{
-			OnGetTopScoresFromLeaderboardIdFailedEvent(a_leaderboardId, a_error);
-		}
-	}
+	public static Action<OpenFeintUser> OnUserLoginEvent;
+	public static Action<OpenFeintUser> OnUserLogoutEvent;
+	public static Action OnDashboardAppearEvent;
+	public static Action OnDashboardDisappearEvent;
+	public static Action<List<OpenFeintAchievement>> OnGetAchievementsEvent;
+	public static Action<string> OnGetAchievementsFailedEvent;
+	public static Action<OpenFeintAchievement> OnGetAchievementByIdEvent;
+	public static Action<string, bool> OnIsAchievementUnlockedEvent;
+	public static Action<string, string> OnIsAchievementUnlockedFailedEvent;
+	public static Action<string, bool> OnUnlockAchievementEvent;
+	public static Action<string, string> OnUnlockAchievementFailedEvent;
+	public static Action<string, float> OnUpdateAchievementEvent;
+	public static Action<string, string> OnUpdateAchievementFailedEvent;
+	public static Action<string, bool> OnSubmitScoreEvent;
+	public static Action<string, string> OnSubmitScoreFailedEvent;
+	public static Action<OpenFeintScore> OnGetUserScoreFromLeaderboardIdEvent;
+	public static Action<string, string> OnGetUserScoreFromLeaderboardIdFailedEvent;
+	public static Action<List<OpenFeintScore>> OnGetTopScoresFromLeaderboardIdEvent;
+	public static Action<string, string> OnGetTopScoresFromLeaderboardIdFailedEvent;
 }
 
 namespace com.openfeint.api
 {
 	/// <summary>
-	/// The settings the binding builds for Init: application name, product key and secret, app id.
+	/// The settings the binding builds for Init; the application name and app id are kept.
 	/// </summary>
 	public class OpenFeintSettings
 	{
 		internal readonly string m_name;
-		internal readonly string m_key;
-		internal readonly string m_secret;
 		internal readonly string m_id;
 
 		public OpenFeintSettings(string a_name, string a_key, string a_secret, string a_id)
 		{
 			m_name = a_name;
-			m_key = a_key;
-			m_secret = a_secret;
 			m_id = a_id;
 		}
 	}
@@ -252,7 +96,7 @@ namespace com.velbenex.openfeint
 
 	/// <summary>
 	/// The plugin's Java class: one static method per call of OpenFeintAndroidBinding, answering
-	/// through OpenFeintAndroidManager's events. The public fields are the service's memory.
+	/// through OpenFeintAndroidManager's callbacks. The public fields are the service's memory.
 	/// </summary>
 	public static class OpenFeintPlugin
 	{
@@ -285,7 +129,7 @@ namespace com.velbenex.openfeint
 				user = new OpenFeintUser();
 				user.UserId = "1";
 				user.UserName = "LocalPlayer";
-				OpenFeintAndroidManager.UserLogin(user);
+				OpenFeintAndroidManager.OnUserLoginEvent?.Invoke(user);
 			}
 			Debug.Log("OpenFeint: " + a_what + " opened");
 			Debug.Log("OpenFeint: user " + user.UserName);
@@ -297,8 +141,8 @@ namespace com.velbenex.openfeint
 			{
 				Debug.Log("OpenFeint: leaderboard " + kept.Key + " best " + kept.Value);
 			}
-			OpenFeintAndroidManager.DashboardAppear();
-			OpenFeintAndroidManager.DashboardDisappear();
+			OpenFeintAndroidManager.OnDashboardAppearEvent?.Invoke();
+			OpenFeintAndroidManager.OnDashboardDisappearEvent?.Invoke();
 		}
 
 		public static void LaunchDashboard()
@@ -324,7 +168,7 @@ namespace com.velbenex.openfeint
 			{
 				list.Add(MakeScore(a_leaderboardId, score));
 			}
-			OpenFeintAndroidManager.GetTopScoresFromLeaderboardId(list);
+			OpenFeintAndroidManager.OnGetTopScoresFromLeaderboardIdEvent?.Invoke(list);
 		}
 
 		public static void GetUserScoreFromLeaderboardId(string a_userId, string a_leaderboardId)
@@ -332,19 +176,19 @@ namespace com.velbenex.openfeint
 			long score;
 			if (user == null)
 			{
-				OpenFeintAndroidManager.GetUserScoreFromLeaderboardIdFailed(a_leaderboardId, NO_USER);
+				OpenFeintAndroidManager.OnGetUserScoreFromLeaderboardIdFailedEvent?.Invoke(a_leaderboardId, NO_USER);
 			}
 			else if (a_userId != user.UserId)
 			{
-				OpenFeintAndroidManager.GetUserScoreFromLeaderboardIdFailed(a_leaderboardId, "unknown user " + a_userId);
+				OpenFeintAndroidManager.OnGetUserScoreFromLeaderboardIdFailedEvent?.Invoke(a_leaderboardId, "unknown user " + a_userId);
 			}
 			else if (!scores.TryGetValue(a_leaderboardId, out score))
 			{
-				OpenFeintAndroidManager.GetUserScoreFromLeaderboardIdFailed(a_leaderboardId, "no score on this leaderboard");
+				OpenFeintAndroidManager.OnGetUserScoreFromLeaderboardIdFailedEvent?.Invoke(a_leaderboardId, "no score on this leaderboard");
 			}
 			else
 			{
-				OpenFeintAndroidManager.GetUserScoreFromLeaderboardId(MakeScore(a_leaderboardId, score));
+				OpenFeintAndroidManager.OnGetUserScoreFromLeaderboardIdEvent?.Invoke(MakeScore(a_leaderboardId, score));
 			}
 		}
 
@@ -370,7 +214,7 @@ namespace com.velbenex.openfeint
 			{
 				list.Add(MakeAchievement(kept.Key, kept.Value));
 			}
-			OpenFeintAndroidManager.GetAchievements(list);
+			OpenFeintAndroidManager.OnGetAchievementsEvent?.Invoke(list);
 		}
 
 		/// <summary>
@@ -380,41 +224,41 @@ namespace com.velbenex.openfeint
 		{
 			float percent;
 			achievements.TryGetValue(a_achievementId, out percent);
-			OpenFeintAndroidManager.GetAchievementById(MakeAchievement(a_achievementId, percent));
+			OpenFeintAndroidManager.OnGetAchievementByIdEvent?.Invoke(MakeAchievement(a_achievementId, percent));
 		}
 
 		public static void IsAchievementUnlocked(string a_achievementId)
 		{
 			if (user == null)
 			{
-				OpenFeintAndroidManager.IsAchievementUnlockedFailed(a_achievementId, NO_USER);
+				OpenFeintAndroidManager.OnIsAchievementUnlockedFailedEvent?.Invoke(a_achievementId, NO_USER);
 				return;
 			}
 			float percent;
 			achievements.TryGetValue(a_achievementId, out percent);
-			OpenFeintAndroidManager.IsAchievementUnlocked(a_achievementId, percent >= 100f);
+			OpenFeintAndroidManager.OnIsAchievementUnlockedEvent?.Invoke(a_achievementId, percent >= 100f);
 		}
 
 		public static void UnlockAchievement(string a_achievementId)
 		{
 			if (user == null)
 			{
-				OpenFeintAndroidManager.UnlockAchievementFailed(a_achievementId, NO_USER);
+				OpenFeintAndroidManager.OnUnlockAchievementFailedEvent?.Invoke(a_achievementId, NO_USER);
 				return;
 			}
 			achievements[a_achievementId] = 100f;
-			OpenFeintAndroidManager.UnlockAchievement(a_achievementId, true);
+			OpenFeintAndroidManager.OnUnlockAchievementEvent?.Invoke(a_achievementId, true);
 		}
 
 		public static void UpdateAchievement(string a_achievementId, float a_percentage)
 		{
 			if (user == null)
 			{
-				OpenFeintAndroidManager.UpdateAchievementFailed(a_achievementId, NO_USER);
+				OpenFeintAndroidManager.OnUpdateAchievementFailedEvent?.Invoke(a_achievementId, NO_USER);
 				return;
 			}
 			achievements[a_achievementId] = a_percentage;
-			OpenFeintAndroidManager.UpdateAchievement(a_achievementId, a_percentage);
+			OpenFeintAndroidManager.OnUpdateAchievementEvent?.Invoke(a_achievementId, a_percentage);
 		}
 
 		public static void InGameNotification(string a_text, string a_imageName)
@@ -434,7 +278,7 @@ namespace com.velbenex.openfeint
 		{
 			if (user == null)
 			{
-				OpenFeintAndroidManager.SubmitScoreFailed(a_leaderboardId, NO_USER);
+				OpenFeintAndroidManager.OnSubmitScoreFailedEvent?.Invoke(a_leaderboardId, NO_USER);
 				return;
 			}
 			long best;
@@ -443,7 +287,7 @@ namespace com.velbenex.openfeint
 			{
 				scores[a_leaderboardId] = a_score;
 			}
-			OpenFeintAndroidManager.SubmitScore(a_leaderboardId, isNewHighScore);
+			OpenFeintAndroidManager.OnSubmitScoreEvent?.Invoke(a_leaderboardId, isNewHighScore);
 		}
 
 		private static OpenFeintScore MakeScore(string a_leaderboardId, long a_score)

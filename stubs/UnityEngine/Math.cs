@@ -17,8 +17,6 @@ namespace UnityEngine
 			y = a_y;
 		}
 
-		public static Vector2 zero { get { return new Vector2(0, 0); } }
-
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
@@ -246,89 +244,15 @@ namespace UnityEngine
 			return r;
 		}
 
+		/// <summary>
+		/// The matrices here are affine (position, rotation and scale), so there is no projection.
+		/// </summary>
 		public Vector3 MultiplyPoint(Vector3 p)
 		{
-			Vector3 r = MultiplyPoint3x4(p);
-			float w = this[3, 0] * p.x + this[3, 1] * p.y + this[3, 2] * p.z + this[3, 3];
-			return w != 0 && w != 1 ? r / w : r;
-		}
-
-		public Vector3 MultiplyPoint3x4(Vector3 p)
-		{
-			return MultiplyVector(p) + new Vector3(this[0, 3], this[1, 3], this[2, 3]);
-		}
-
-		public Vector3 MultiplyVector(Vector3 v)
-		{
 			return new Vector3(
-				this[0, 0] * v.x + this[0, 1] * v.y + this[0, 2] * v.z,
-				this[1, 0] * v.x + this[1, 1] * v.y + this[1, 2] * v.z,
-				this[2, 0] * v.x + this[2, 1] * v.y + this[2, 2] * v.z);
-		}
-
-		/// <summary>
-		/// Gauss-Jordan elimination with partial pivoting; a singular matrix gives zero.
-		/// </summary>
-		public Matrix4x4 inverse
-		{
-			get
-			{
-				double[,] a = new double[4, 8];
-				for (int i = 0; i < 4; i++)
-				{
-					for (int j = 0; j < 4; j++)
-					{
-						a[i, j] = this[i, j];
-					}
-					a[i, 4 + i] = 1;
-				}
-				for (int c = 0; c < 4; c++)
-				{
-					int pivot = c;
-					for (int r = c + 1; r < 4; r++)
-					{
-						if (Math.Abs(a[r, c]) > Math.Abs(a[pivot, c]))
-						{
-							pivot = r;
-						}
-					}
-					if (Math.Abs(a[pivot, c]) < 1e-12)
-					{
-						return new Matrix4x4();
-					}
-					for (int j = 0; j < 8; j++)
-					{
-						double t = a[c, j];
-						a[c, j] = a[pivot, j];
-						a[pivot, j] = t;
-					}
-					double d = a[c, c];
-					for (int j = 0; j < 8; j++)
-					{
-						a[c, j] /= d;
-					}
-					for (int r = 0; r < 4; r++)
-					{
-						if (r != c && a[r, c] != 0)
-						{
-							double f = a[r, c];
-							for (int j = 0; j < 8; j++)
-							{
-								a[r, j] -= f * a[c, j];
-							}
-						}
-					}
-				}
-				Matrix4x4 result = new Matrix4x4();
-				for (int i = 0; i < 4; i++)
-				{
-					for (int j = 0; j < 4; j++)
-					{
-						result[i, j] = (float)a[i, 4 + j];
-					}
-				}
-				return result;
-			}
+				this[0, 0] * p.x + this[0, 1] * p.y + this[0, 2] * p.z + this[0, 3],
+				this[1, 0] * p.x + this[1, 1] * p.y + this[1, 2] * p.z + this[1, 3],
+				this[2, 0] * p.x + this[2, 1] * p.y + this[2, 2] * p.z + this[2, 3]);
 		}
 	}
 

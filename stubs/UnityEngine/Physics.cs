@@ -10,21 +10,24 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+	/// <summary>
+	/// Only a continuous force, applied over the fixed time step, is used.
+	/// </summary>
 	public enum ForceMode
 	{
-		Force,
-		Acceleration,
-		Impulse,
-		VelocityChange
+		Force
 	}
 
+	/// <summary>
+	/// A body of mass 1 whose spin slows by Unity's default angular drag.
+	/// </summary>
 	public class Rigidbody : Component
 	{
+		private const float angularDrag = 0.05f;
+
 		public bool isKinematic;
 		public bool useGravity = true;
-		public float mass = 1f;
 		public float drag;
-		public float angularDrag = 0.05f;
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		private Vector3 m_velocityChange;
@@ -37,27 +40,12 @@ namespace UnityEngine
 
 		public void AddForce(Vector3 a_force, ForceMode a_mode)
 		{
-			m_velocityChange += Change(a_force, a_mode);
+			m_velocityChange += a_force * Time.fixedDeltaTime;
 		}
 
 		public void AddTorque(Vector3 a_torque, ForceMode a_mode)
 		{
-			m_angularVelocityChange += Change(a_torque, a_mode);
-		}
-
-		private Vector3 Change(Vector3 a_amount, ForceMode a_mode)
-		{
-			switch (a_mode)
-			{
-				case ForceMode.Force:
-					return a_amount * (Time.fixedDeltaTime / mass);
-				case ForceMode.Acceleration:
-					return a_amount * Time.fixedDeltaTime;
-				case ForceMode.Impulse:
-					return a_amount / mass;
-				default:
-					return a_amount;
-			}
+			m_angularVelocityChange += a_torque * Time.fixedDeltaTime;
 		}
 
 		/// <summary>
@@ -107,7 +95,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool isTrigger;
-		public bool enabled = true;
 
 		internal virtual void GetBox(out Vector3 a_min, out Vector3 a_max)
 		{
@@ -136,7 +123,6 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.rigidbody; } }
 	}
 
 	public struct Ray
@@ -154,10 +140,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
-
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public static class LayerMask
@@ -205,7 +187,7 @@ namespace UnityEngine
 				foreach (Component c in go.m_components)
 				{
 					Collider collider = c as Collider;
-					if (collider != null && collider.enabled)
+					if (collider != null)
 					{
 						result.Add(collider);
 					}
@@ -293,8 +275,6 @@ namespace UnityEngine
 				{
 					best = t;
 					a_hit.collider = c;
-					a_hit.distance = t;
-					a_hit.point = a_ray.origin + a_ray.direction * t;
 				}
 			}
 			return a_hit.collider != null;

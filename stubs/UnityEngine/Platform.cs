@@ -21,9 +21,6 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		WindowsEditor,
-		OSXEditor,
-		IPhonePlayer,
 		Android
 	}
 

@@ -138,17 +138,9 @@ namespace UnityEngine
 		}
 	}
 
-	public enum WrapMode
-	{
-		Default,
-		Once,
-		Loop
-	}
-
 	public class AnimationClip : Object
 	{
 		public float length = 1f;
-		public WrapMode wrapMode;
 	}
 
 	public class Animation : Behaviour
@@ -195,7 +187,7 @@ namespace UnityEngine
 
 		public bool isPlaying
 		{
-			get { return m_playing != null && (m_playing.wrapMode == WrapMode.Loop || Time.time - m_startTime < m_playing.length); }
+			get { return m_playing != null && Time.time - m_startTime < m_playing.length; }
 		}
 
 		public bool IsPlaying(string a_name)
@@ -245,18 +237,12 @@ namespace UnityEngine
 
 	public enum iPhoneMovieControlMode
 	{
-		Full,
-		Minimal,
-		CancelOnInput,
-		Hidden
+		CancelOnInput
 	}
 
 	public enum iPhoneMovieScalingMode
 	{
-		None,
-		AspectFit,
-		AspectFill,
-		Fill
+		AspectFit
 	}
 
 	public static class iPhoneUtils

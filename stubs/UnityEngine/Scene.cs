@@ -29,7 +29,7 @@ namespace UnityEngine
 		private static Dictionary<string, Type> s_types = new Dictionary<string, Type>();
 		internal static bool s_loaded;
 		private static float s_fixedAccumulator;
-		internal static int s_frameCount;
+		private static int s_frameCount;
 
 		internal static void Register(GameObject a_object)
 		{
@@ -582,11 +582,6 @@ namespace UnityEngine
 		/// Exceptions thrown by scripts; each was logged and the frame went on, as in Unity.
 		/// </summary>
 		public static List<Exception> exceptions = new List<Exception>();
-
-		public static int frameCount
-		{
-			get { return Scene.s_frameCount; }
-		}
 
 		/// <summary>
 		/// The object and its children leave the scene: they get no messages and no physics, and

@@ -50,18 +50,6 @@ namespace UnityEngine
 			return m_children[a_index];
 		}
 
-		public Transform Find(string a_name)
-		{
-			foreach (Transform child in m_children)
-			{
-				if (child.name == a_name)
-				{
-					return child;
-				}
-			}
-			return null;
-		}
-
 		public Vector3 localPosition
 		{
 			get { return m_localPosition; }
@@ -144,7 +132,14 @@ namespace UnityEngine
 
 		public Matrix4x4 worldToLocalMatrix
 		{
-			get { return localToWorldMatrix.inverse; }
+			get
+			{
+				Quaternion inverse = Quaternion.Inverse(m_localRotation);
+				Vector3 s = m_localScale;
+				Matrix4x4 local = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(1f / s.x, 1f / s.y, 1f / s.z))
+					* Matrix4x4.TRS(inverse * -m_localPosition, inverse, Vector3.one);
+				return m_parent == null ? local : local * m_parent.worldToLocalMatrix;
+			}
 		}
 	}
 }
