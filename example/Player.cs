@@ -162,7 +162,7 @@ public static class Player
 
 	public static Vector2 ScreenPoint(GameObject a_button)
 	{
-		return Camera.main.WorldToScreenPoint(a_button.transform.TransformPoint(((BoxCollider)a_button.collider).center));
+		return Camera.main.WorldToScreenPoint(a_button.transform.position);
 	}
 
 	private static Touch[] WithPhase(Touch[] a_touches, TouchPhase a_phase)

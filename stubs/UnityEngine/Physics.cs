@@ -104,12 +104,11 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
 		internal override void GetBox(out Vector3 a_min, out Vector3 a_max)
 		{
-			Vector3 c = transform.TransformPoint(center);
+			Vector3 c = transform.position;
 			Vector3 s = Vector3.Scale(transform.lossyScale, size);
 			Vector3 half = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)) * 0.5f;
 			a_min = c - half;
