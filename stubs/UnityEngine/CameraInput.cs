@@ -9,7 +9,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public float nearClipPlane = 0.3f;
+		private const float nearClipPlane = 0.3f;
 
 		/// <summary>
 		/// The active camera tagged MainCamera.
