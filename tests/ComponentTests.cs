@@ -174,7 +174,10 @@ public class ComponentTests
 		Vector3[] before = (Vector3[])spline.points.Clone();
 		go.AddComponent<Shake>().shakeSize = new Vector2(0.2f, 0.1f);
 
-		EngineHost.Frame(1f / 60f);
+		for (int f = 0; f < 300; f++)
+		{
+			EngineHost.Frame(1f / 60f);
+		}
 
 		float moved = 0f;
 		for (int i = 0; i < before.Length; i++)

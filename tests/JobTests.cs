@@ -246,6 +246,9 @@ public class JobTests : System.IDisposable
 		Assert.False(GameController.current.guiLevelUp.animation.isPlaying);
 		Player.Wait(0.5f);
 		Assert.True(GameController.current.guiLevelUp.animation.isPlaying);
+		float spawnTime = spawner.m_timeSinceStart;
+		Player.Wait(1f);
+		Assert.Equal(spawnTime, spawner.m_timeSinceStart);
 		Color sky = spawner.colorSettingsVariations[2].colorOfSkyTop;
 		Player.Wait(5f);
 		Assert.Equal(sky.r, spawner.background.fillColor1.r, 1);
@@ -425,6 +428,24 @@ public class JobTests : System.IDisposable
 		Player.Wait(0.6f);
 		Assert.False(Sounds.current.mainTheme.isPlaying);
 		Assert.Equal(1f, Sounds.current.ambientTheme.volume);
+
+		// A theme asked on again while it still fades out fades back in.
+		Player.Tap("btn_Pause");
+		Player.Tap("btn_Menu");
+		Player.Wait(0.3f);
+		Player.Tap("btn_Start");
+		Player.Wait(1.5f);
+		Assert.True(Sounds.current.ambientTheme.isPlaying);
+		Player.Tap("btn_Pause");
+		Player.Tap("btn_Menu");
+		Player.Wait(1.1f);
+		Player.Tap("btn_Start");
+		Player.Wait(0.3f);
+		Player.Tap("btn_Pause");
+		Player.Tap("btn_Menu");
+		Player.Wait(1f);
+		Assert.True(Sounds.current.mainTheme.isPlaying);
+		Assert.Equal(1f, Sounds.current.mainTheme.volume);
 
 		bool called = false;
 		ScreenFlash.current.Flash(Color.black, 4f, () => called = true);

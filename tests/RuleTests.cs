@@ -243,7 +243,7 @@ public class RuleTests : System.IDisposable
 		Play.StartRound();
 		Play.Die();
 		Score score = Score.current;
-		Player.Wait((score.counterScrollEnd - score.counterScrollStart) * score.timeForFullScroll);
+		Player.Wait(score.timeForFullScroll + 0.1f);
 		Assert.Equal(score.counterScrollEnd, score.typeCounterTransform.localPosition.y);
 		for (int i = 0; i < 20; i++)
 		{

@@ -71,8 +71,8 @@ public class CU_Achievements : MonoBehaviour {
 	const string id = "YOUR_OPENFEINT_APP_ID";
 	
 	/// <summary>
-	/// Order matters: the grant switch picks entries by index, and OnGetAchievementsEvent marks
-	/// entries complete by their position in the fetched list.
+	/// Order matters: the grant switch picks entries by index; OnGetAchievementsEvent marks
+	/// entries complete by matching the fetched ids to of_id.
 	/// </summary>
 	public Achievement[] achievements = new Achievement[]
 	{
@@ -133,8 +133,8 @@ public class CU_Achievements : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Counts how long the connecting graphic has been visible; it is reset only when the 10 second
-	/// timeout fires.
+	/// Counts how long the connecting graphic has been visible; it is reset when the window is
+	/// opened and when the 10 second timeout fires.
 	/// </summary>
 	private float m_timeSinceAchievementButtonPressed = 0f;
 	
@@ -173,6 +173,17 @@ public class CU_Achievements : MonoBehaviour {
 		OpenFeintAndroidManager.OnDashboardDisappearEvent += OnDashBoardDisappearEvent;
 	}
 	
+	private void OnDisable()
+	{
+		OpenFeintAndroidManager.OnUserLoginEvent -= OnUserLoginEvent;
+		OpenFeintAndroidManager.OnGetAchievementsEvent -= OnGetAchievementsEvent;
+		OpenFeintAndroidManager.OnGetAchievementsFailedEvent -= OnGetAchievementsEventFailed;
+		OpenFeintAndroidManager.OnSubmitScoreEvent -= OnSubmitScoreEvent;
+		OpenFeintAndroidManager.OnSubmitScoreFailedEvent -= OnSubmitScoreEventFailed;
+		OpenFeintAndroidManager.OnDashboardAppearEvent -= OnDashBoardAppearEvent;
+		OpenFeintAndroidManager.OnDashboardDisappearEvent -= OnDashBoardDisappearEvent;
+	}
+	
 	private void PlatformDep_Start()
 	{
 		// achievementSprite is itself a tk2dSprite; this switches its frame to the one named
@@ -191,6 +202,7 @@ public class CU_Achievements : MonoBehaviour {
 		}
 		achievementWindowButton.SetActiveRecursively(false);
 		connectingGraphic.gameObject.SetActiveRecursively(true);
+		m_timeSinceAchievementButtonPressed = 0f;
 		
 		// The button is hidden and the spinner shown first, so the player sees progress during the
 		// delay before the dashboard opens.
@@ -264,12 +276,15 @@ public class CU_Achievements : MonoBehaviour {
 		{
 			for (int a = 0; a < list.Count; ++a)
 			{
-				// Only an exact 100 counts as complete, and entries are matched by position, so
-				// list item a updates achievements[a]. Completion is only ever set, never cleared
-				// here.
-				if (list[a].PercentComplete == 100.0f)
+				// Only an exact 100 counts as complete, and entries are matched by id, so list
+				// item a updates the achievement whose of_id it names. Completion is only ever
+				// set, never cleared here.
+				for (int i = 0; i < achievements.Length; ++i)
 				{
-					achievements[a].isCompleted = true;
+					if (list[a].PercentComplete == 100.0f && list[a].Id == achievements[i].of_id.ToString())
+					{
+						achievements[i].isCompleted = true;
+					}
 				}
 			}
 		}
@@ -289,6 +304,7 @@ public class CU_Achievements : MonoBehaviour {
 
 	private void OnUserLoginEvent(OpenFeintUser user)
 	{
+		achievementWindowButton.SetActiveRecursively(true);
 		connectingGraphic.gameObject.SetActiveRecursively(false);
 	}
 

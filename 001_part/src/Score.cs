@@ -113,7 +113,7 @@ public class Score : MonoBehaviour {
 	
 	void Start()
 	{
-		m_timeForFullScrollPreCalc = 1f / timeForFullScroll;
+		m_timeForFullScrollPreCalc = (counterScrollEnd - counterScrollStart) / timeForFullScroll;
 		m_highScore = PlayerPrefs.GetInt("HighScore");
 	}
 	

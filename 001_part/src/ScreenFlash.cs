@@ -73,6 +73,7 @@ public class ScreenFlash : MonoBehaviour {
 			{
 				newColor.a = 0;
 				m_flashDirection = 0;
+				fadeObject.active = false;
 			}
 			fadeObjectMaterial.color = newColor;
 		}

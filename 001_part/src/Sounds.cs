@@ -68,6 +68,7 @@ public class Sounds : MonoBehaviour {
 	{
 		if(mainTheme.isPlaying)
 		{
+			m_volDirection = 1;
 			return;
 		}
 		
@@ -86,6 +87,7 @@ public class Sounds : MonoBehaviour {
 	{
 		if(ambientTheme.isPlaying)
 		{
+			m_ambVolDirection = 1;
 			return;
 		}
 		

@@ -435,6 +435,7 @@ public class Spawner : MonoBehaviour {
 		
 		
 		m_isLevelTransitioning = true ;
+		m_timeSinceLevelTransitioningStart = 0 ;
 		OnStopSpawning() ;
 		GameController.current.guiLevelUp.SetActiveRecursively(true) ;
 		GameController.current.guiLevelUp.animation.Play() ;
