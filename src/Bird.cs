@@ -93,8 +93,8 @@ public class Bird : MonoBehaviour
 		{	
 			m_poos[i] = ((GameObject)Instantiate(pooPrefab)).GetComponent<Poo>();
 		}
-		m_screenLimitLeft = (float)Camera.main.ViewportToWorldPoint(new Vector3(0, 0, Mathf.Abs(Camera.main.transform.position.z - transform.position.z))).x + 0.23f;
-		m_screenLimitRight = (float)Camera.main.ViewportToWorldPoint(new Vector3(1, 0, Mathf.Abs(Camera.main.transform.position.z - transform.position.z))).x - 0.23f;
+		m_screenLimitLeft = Camera.main.ViewportToWorldPoint(new Vector3(0, 0, Mathf.Abs(Camera.main.transform.position.z - transform.position.z))).x + 0.23f;
+		m_screenLimitRight = Camera.main.ViewportToWorldPoint(new Vector3(1, 0, Mathf.Abs(Camera.main.transform.position.z - transform.position.z))).x - 0.23f;
 
 	}
 	

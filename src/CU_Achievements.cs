@@ -121,9 +121,9 @@ public class CU_Achievements : MonoBehaviour {
 	{
 		PlatformDep_GrantAchievement(a_type);
 	}
-	public void SubmitHighScore(int a_num)
+	public void SubmitHighScore(int a_score)
 	{
-		PlatformDep_SubmitHighScore(a_num);
+		PlatformDep_SubmitHighScore(a_score);
 	}
 	
 	private void PlatformDep_Awake()
@@ -186,10 +186,7 @@ public class CU_Achievements : MonoBehaviour {
 	
 	private void PlatformDep_Start()
 	{
-		// achievementSprite is itself a tk2dSprite; this switches its frame to the one named
-		// openFeintSpriteName.
-		tk2dSprite openFeintSprite = achievementSprite.GetComponent<tk2dSprite>();
-		openFeintSprite.spriteId = openFeintSprite.GetSpriteIdByName(openFeintSpriteName);
+		achievementSprite.spriteId = achievementSprite.GetSpriteIdByName(openFeintSpriteName);
 	}
 	
 	private void PlatformDep_OpenWindow()

@@ -98,8 +98,7 @@ public class CU_Ads : MonoBehaviour
 	
 	private void PlatformDep_Awake()
 	{
-    	GameObject gameObject = new GameObject("MobclixAndroidManager");
-    	gameObject.AddComponent<MobclixAndroidManager>();
+    	new GameObject("MobclixAndroidManager").AddComponent<MobclixAndroidManager>();
 	}
 	
 	private void PlatformDep_Start()

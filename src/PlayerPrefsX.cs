@@ -4,8 +4,7 @@ using UnityEngine;
 
 public class PlayerPrefsX : MonoBehaviour {
   private static bool SetVector3( string key, Vector3 vector ) {
-    float[] floatArray;
-    floatArray = new float[3];
+    float[] floatArray = new float[3];
     floatArray[0] = vector.x;
     floatArray[1] = vector.y;
     floatArray[2] = vector.z;
