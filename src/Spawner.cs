@@ -456,124 +456,124 @@ public class Spawner : MonoBehaviour {
 		
 		while(true)
 		{	
-			spawnObjectTypes  a_name ;
+			spawnObjectTypes  objectType ;
 			
 			if(m_currentLevelIsLong)
 			{
-				a_name = longLevels[m_currentLongLevel].probabilityRange[Mathf.FloorToInt(Random.value * (longLevels[m_currentLongLevel].probabilityRange.Length - .0001f))] ;
+				objectType = longLevels[m_currentLongLevel].probabilityRange[Mathf.FloorToInt(Random.value * (longLevels[m_currentLongLevel].probabilityRange.Length - .0001f))] ;
 			}else{
-				a_name = shortLevels[m_currentShortLevel].probabilityRange[Mathf.FloorToInt(Random.value * (shortLevels[m_currentShortLevel].probabilityRange.Length - .0001f))] ;
+				objectType = shortLevels[m_currentShortLevel].probabilityRange[Mathf.FloorToInt(Random.value * (shortLevels[m_currentShortLevel].probabilityRange.Length - .0001f))] ;
 			}
 			
-			SpawnAble[] a_pool ;
+			SpawnAble[] pool ;
 			
-			switch(a_name) {
+			switch(objectType) {
 			case spawnObjectTypes.AirPlaneEngine: 
-				a_pool = planeEnginePool ; 
+				pool = planeEnginePool ; 
 				break;
 			case spawnObjectTypes.Anvil: 
-				a_pool = anvilPool ; 
+				pool = anvilPool ; 
 				break ;
 			case spawnObjectTypes.BirthdayBoy: 
-				a_pool = birthdayBoyPool ; 
+				pool = birthdayBoyPool ; 
 				break ;
 			case spawnObjectTypes.BoobsMcgee: 
-				a_pool = boobsMcgeePool ; 
+				pool = boobsMcgeePool ; 
 				break ;
 			case spawnObjectTypes.BalloonBoy: 
-				a_pool = balloonBoyPool ; 
+				pool = balloonBoyPool ; 
 				break ;
 			case spawnObjectTypes.BoyRunning: 
-				a_pool = boyRunningPool ; 	
+				pool = boyRunningPool ; 	
 				break ;
 			case spawnObjectTypes.Cake: 
-				a_pool = cakePool ; 
+				pool = cakePool ; 
 				break ;
 			case spawnObjectTypes.Cyclist: 
-				a_pool = cyclistPool ; 
+				pool = cyclistPool ; 
 				break ;
 			case spawnObjectTypes.Dog: 
-				a_pool = dogPool ; 
+				pool = dogPool ; 
 				break ;
 			case spawnObjectTypes.Eagle: 
-				a_pool = eaglePool ; 
+				pool = eaglePool ; 
 				break ;
 			case spawnObjectTypes.Eagle2: 
-				a_pool = eagle2Pool ; 
+				pool = eagle2Pool ; 
 				break ;
 			case spawnObjectTypes.EagleFeet: 
-				a_pool = eagleFeetPool ; 
+				pool = eagleFeetPool ; 
 				break ;
 			case spawnObjectTypes.RichardSimmons: 
-				a_pool = richardSimmonPool ; 	
+				pool = richardSimmonPool ; 	
 				break ;
 			case spawnObjectTypes.GirlRunning: 
-				a_pool = girlRunningPool ; 
+				pool = girlRunningPool ; 
 				break ;
 			case spawnObjectTypes.HeliKid: 
-				a_pool = heliKidPool ; 
+				pool = heliKidPool ; 
 				break ;
 			case spawnObjectTypes.HippieMale: 
-				a_pool = hippieMalePool ; 
+				pool = hippieMalePool ; 
 				break ;
 			case spawnObjectTypes.HippieFemale: 
-				a_pool = hippieFemalePool ; 
+				pool = hippieFemalePool ; 
 				break ;
 			case spawnObjectTypes.Hobo: 
-				a_pool = hoboPool ; 
+				pool = hoboPool ; 
 				break ;
 			case spawnObjectTypes.Jogger: 
-				a_pool = joggerPool ; 
+				pool = joggerPool ; 
 				break ;
 			case spawnObjectTypes.JungleGym: 
-				a_pool = jungleGymPool ; 
+				pool = jungleGymPool ; 
 				break ;
 			case spawnObjectTypes.KarateKid: 
-				a_pool = karateKidPool ; 
+				pool = karateKidPool ; 
 				break ;
 			case spawnObjectTypes.LaxPickup: 
-				a_pool = laxPickupPool ; 
+				pool = laxPickupPool ; 
 				break ;
 			case spawnObjectTypes.Mime: 
-				a_pool = mimePool ; 
+				pool = mimePool ; 
 				break ;
 			case spawnObjectTypes.Oldman: 
-				a_pool = oldmanPool ; 
+				pool = oldmanPool ; 
 				break ;
 			case spawnObjectTypes.Painter: 
-				a_pool = painterPool ; 
+				pool = painterPool ; 
 				break ;		
 			case spawnObjectTypes.Proposal: 
-				a_pool = proposalPool ; 
+				pool = proposalPool ; 
 				break ;
 			case spawnObjectTypes.Rock1: 
-				a_pool = rock1Pool ; 
+				pool = rock1Pool ; 
 				break ;
 			case spawnObjectTypes.Rock2: 
-				a_pool = rock2Pool ; 
+				pool = rock2Pool ; 
 				break ;
 			case spawnObjectTypes.Statue: 
-				a_pool = statuePool ; 
+				pool = statuePool ; 
 				break ;
 			case spawnObjectTypes.Wedding: 
-				a_pool = weddingPool ; 
+				pool = weddingPool ; 
 				break ;
 			case spawnObjectTypes.Well: 
-				a_pool = wellPool ; 
+				pool = wellPool ; 
 				break ;
 			case spawnObjectTypes.Yoga: 
-				a_pool = yogaPool ; 
+				pool = yogaPool ; 
 				break ;
 			default:
 				continue ;
 			}
 			
 			
-			for(int i = 0  ; i < a_pool.Length ; i ++)
+			for(int i = 0  ; i < pool.Length ; i ++)
 			{
-				if(a_pool[i].state == SpawnAble.State.READYTOSPAWN)
+				if(pool[i].state == SpawnAble.State.READYTOSPAWN)
 				{
-					SpawnAble sa = a_pool[i] ;
+					SpawnAble sa = pool[i] ;
 					sa.OnSpawn() ;
 					return sa ;
 				}
