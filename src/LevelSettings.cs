@@ -42,9 +42,9 @@ public class LevelSettings
 		
 		for(int i = 0; i < objectsInThisLevel.Length; i++)
 		{
-			int num = (int)(objectsInThisLevel[i].probabilityOfSpawn * prob * probabilitiesArraySize);
+			int slotCount = (int)(objectsInThisLevel[i].probabilityOfSpawn * prob * probabilitiesArraySize);
 			
-			for(int cnt = 0; cnt < num; cnt++)
+			for(int cnt = 0; cnt < slotCount; cnt++)
 			{
 				probabilityRange[index] = objectsInThisLevel[i].objectType;
 				index++;
